@@ -30,6 +30,7 @@ public class EnemyAiTutorial : MonoBehaviour
 
         if (!playerInSightRange) Patroling();
         if (playerInSightRange) ChasePlayer();
+        if (playerInAttackRange) AttackPlayer();
     }
 
     private void Patroling()
