@@ -1,5 +1,4 @@
-// The host: does Unity's part for the game's scripts. It builds each scene's objects and wires their fields
-// as the scene files would, runs the frames, and turns typed commands into keys, clicks and contacts.
+// The host, doing Unity's part: builds each scene as its scene file would, runs frames, takes typed commands.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -52,25 +51,26 @@ public static class Game
                 Engine.keysDown.Add(key);
                 Engine.Frame(FrameTime);
                 Engine.keysUp.Add(key);
-                return Run(1);
+                break;
             case "click" when button != null:
                 button.gameObject.SendMessage(name, number);
-                return Run(1);
+                break;
             case "touch" when target != null && player != null:
                 target.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = player });
                 player.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = target });
-                return Run(1);
+                break;
             case "focus" when name == "off":
                 Engine.Objects.ForEach(o => o.SendMessage("OnApplicationFocus", false));
-                return Run(1);
+                break;
             case "select" when target != null:
                 target.SendMessage("OnDrawGizmosSelected");
-                return Run(1);
+                break;
             case "wait" when float.TryParse(name, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):
                 return Run(Math.Max(1, (int)Math.Round(seconds / FrameTime)));
             default:
                 return "nothing here for: " + line;
         }
+        return Run(1);
     }
 
     // Runs frames (a newly loaded scene gets its first one too), then tells what is on screen.
@@ -84,12 +84,11 @@ public static class Game
         string report = "scene " + SceneManager.GetActiveScene().buildIndex;
         foreach (GameObject o in Engine.Objects)
         {
-            string text = o.GetComponent<Text>() is Text label ? label.text : o.GetComponent<TMP_Text>()?.text;
-            if (o.GetComponent<Text>() != null || o.GetComponent<TMP_Text>() != null) report += " | " + o.name + " \"" + text + "\"";
-            if (o.GetComponent<Image>() != null) report += " | " + o.name + " " + o.GetComponent<Image>().color;
-            bool moves = o.GetComponent<Rigidbody>() != null || o.GetComponent<NavMeshAgent>() != null || o.GetComponent<CameraFollow>() != null || o.GetComponent<Enemy>() != null;
-            if (moves || o.GetComponent<Rigidbody2D>() != null) report += " | " + o.name + " " + o.transform.position;
-            if (o.GetComponent<Rigidbody2D>() != null) report += " v " + (Vector3)o.GetComponent<Rigidbody2D>().velocity;
+            string text = o.GetComponent<Text>()?.text ?? o.GetComponent<TMP_Text>()?.text;
+            if (text != null) report += " | " + o.name + " \"" + text + "\"";
+            if (o.GetComponent<Image>() is Image image) report += " | " + o.name + " " + image.color;
+            if (o.GetComponent<Rigidbody2D>() is Rigidbody2D rb) report += " | " + o.name + " " + o.transform.position + " v " + (Vector3)rb.velocity;
+            else if (new Component[] { o.GetComponent<Rigidbody>(), o.GetComponent<NavMeshAgent>(), o.GetComponent<CameraFollow>(), o.GetComponent<Enemy>() }.Any(c => c != null)) report += " | " + o.name + " " + o.transform.position;
         }
         return report + (Engine.quit ? " | quit" : "");
     }
@@ -113,9 +112,8 @@ public static class Game
             player.tag = "Player";
             player.layer = PlayerLayer;
             player.AddComponent<Collider2D>();
-            Transform groundCheck = Make("GroundCheck").transform;
+            Transform groundCheck = Make("GroundCheck", 0f, -0.5f).transform;
             groundCheck.parent = player.transform;
-            groundCheck.position = new Vector3(0f, -0.5f, 0f);
             Add<PlayerMovement>(player, "rb", Body(player, RigidbodyType2D.Dynamic), "groundCheck", groundCheck, "groundLayer", (LayerMask)(1 << GroundLayer));
             GameObject camera = Make("Main Camera");
             camera.transform.position = new Vector3(0f, 0f, -10f);
@@ -137,7 +135,7 @@ public static class Game
             Add<FallingPlatforms>(platform, "rb", Body(platform, RigidbodyType2D.Kinematic));
             GameObject enemy = Make("Enemy", 5f, 0f);
             Add<Enemy>(enemy, "EnemyObject", enemy);
-            GameObject projectile = Make("Projectile", 0f, -20f, 0.3f, 0.3f);
+            GameObject projectile = Make("Projectile", 0f, -20f);
             projectile.AddComponent<Rigidbody>();
             GameObject enemyAi = Make("EnemyAI", 15f, 0f);
             enemyAi.AddComponent<NavMeshAgent>();

@@ -1,5 +1,4 @@
-// Stand-in for Unity's player loop, time, input and the small services the scripts call. A plain version,
-// driven by the host in example/ and the tests; it is not Unity, see README.md.
+// Stand-in for Unity's player loop, time, input and small services, driven by the host; not Unity.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,11 +9,11 @@ public static class Engine
 {
     public static Action<int> BuildScene;
     public static bool quit;
-    public static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
-    internal static readonly List<GameObject> objects = new List<GameObject>();
+    public static readonly HashSet<KeyCode> keysDown = new(), keysUp = new();
+    internal static readonly List<GameObject> objects = new();
     internal static int scene;
     internal static int? sceneToLoad;
-    private static readonly List<(Object owner, float time, Action action)> timers = new List<(Object, float, Action)>();
+    private static readonly List<(Object owner, float time, Action action)> timers = new();
 
     // The live, active objects of the loaded scene.
     public static List<GameObject> Objects => objects.Where(o => o.activeSelf).ToList();
@@ -33,17 +32,10 @@ public static class Engine
     public static void Frame(float dt)
     {
         Time.deltaTime = dt * Time.timeScale;
-        List<MonoBehaviour> fresh = Behaviours();
-        foreach (MonoBehaviour b in fresh.Where(b => !b.awoken))
-        {
-            b.awoken = true;
-            b.Call("Awake");
-        }
-        foreach (MonoBehaviour b in fresh.Where(b => !b.started))
-        {
-            b.started = true;
-            b.Call("Start");
-        }
+        List<MonoBehaviour> fresh = Behaviours().Where(b => !b.started).ToList();
+        fresh.ForEach(b => b.Call("Awake"));
+        fresh.ForEach(b => b.started = true);
+        fresh.ForEach(b => b.Call("Start"));
         Behaviours().ForEach(b => b.Call("FixedUpdate"));
         Objects.ForEach(Physics2D.Step);
         Behaviours().ForEach(b => b.Call("Update"));
@@ -81,7 +73,7 @@ public static class Input
 
 public static class PlayerPrefs
 {
-    private static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
+    private static readonly Dictionary<string, object> prefs = new();
 
     public static int GetInt(string key) => prefs.GetValueOrDefault(key) is int value ? value : 0;
     public static float GetFloat(string key) => prefs.GetValueOrDefault(key) is float value ? value : 0f;
@@ -102,7 +94,7 @@ public static class Application
 
 public static class Random
 {
-    private static readonly System.Random random = new System.Random();
+    private static readonly System.Random random = new();
 
     public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)random.NextDouble() * (maxInclusive - minInclusive);
 }

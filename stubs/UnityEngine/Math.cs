@@ -1,5 +1,4 @@
-// Stand-in for Unity's value types (Vector2, Vector3, Quaternion, Color, LayerMask): only what the scripts
-// and the host use. It is not Unity; see README.md.
+// Stand-in for Unity's value types; not Unity.
 using System;
 
 namespace UnityEngine;
@@ -14,8 +13,8 @@ public struct Vector2
         this.y = y;
     }
 
-    public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
-    public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
+    public static implicit operator Vector3(Vector2 v) => new(v.x, v.y, 0f);
+    public static implicit operator Vector2(Vector3 v) => new(v.x, v.y);
 }
 
 public struct Vector3
@@ -29,14 +28,14 @@ public struct Vector3
         this.z = z;
     }
 
-    public static Vector3 zero => new Vector3(0f, 0f, 0f);
+    public static Vector3 zero => new(0f, 0f, 0f);
     public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
     internal Vector3 normalized => magnitude > 0f ? this * (1f / magnitude) : zero;
 
-    public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-    public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-    public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
-    public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+    public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
+    public static Vector3 operator -(Vector3 a, Vector3 b) => new(a.x - b.x, a.y - b.y, a.z - b.z);
+    public static Vector3 operator -(Vector3 a) => new(-a.x, -a.y, -a.z);
+    public static Vector3 operator *(Vector3 a, float d) => new(a.x * d, a.y * d, a.z * d);
 
     // A critically damped spring toward target, over this frame's Time.deltaTime.
     public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
@@ -53,7 +52,7 @@ public struct Vector3
 
 public struct Quaternion
 {
-    public static Quaternion identity => new Quaternion();
+    public static Quaternion identity => new();
 }
 
 public struct Color
@@ -68,8 +67,8 @@ public struct Color
         this.a = a;
     }
 
-    public static Color red => new Color(1f, 0f, 0f, 1f);
-    public static Color yellow => new Color(1f, 1f, 0f, 1f);
+    public static Color red => new(1f, 0f, 0f, 1f);
+    public static Color yellow => new(1f, 1f, 0f, 1f);
 
     public override string ToString() => FormattableString.Invariant($"RGBA({r:F2}, {g:F2}, {b:F2}, {a:F2})");
 }

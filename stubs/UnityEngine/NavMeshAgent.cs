@@ -1,4 +1,4 @@
-// Stand-in for Unity's NavMeshAgent: the physics step walks it straight to its destination. It is not Unity.
+// Stand-in for Unity's NavMeshAgent: the physics step walks it straight to its destination; not Unity.
 namespace UnityEngine.AI;
 
 public class NavMeshAgent : Component

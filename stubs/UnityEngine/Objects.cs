@@ -1,5 +1,4 @@
-// Stand-in for Unity's objects (Object, GameObject, Component, Transform, MonoBehaviour): a plain version
-// that lets the game's scripts run without the engine. It is not Unity; see README.md.
+// Stand-in for Unity's objects (Object, GameObject, Component, Transform, MonoBehaviour); not Unity.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -24,7 +23,7 @@ public class Object
         {
             Component clone = (Component)component.MemberwiseClone();
             clone.gameObject = copy;
-            if (clone is MonoBehaviour behaviour) behaviour.awoken = behaviour.started = false;
+            if (clone is MonoBehaviour behaviour) behaviour.started = false;
             copy.components.Add(clone);
         }
         copy.transform.position = position;
@@ -42,7 +41,7 @@ public class GameObject : Object
     public int layer;
     public bool activeSelf { get; private set; } = true;
     public Transform transform { get; }
-    internal readonly List<Component> components = new List<Component>();
+    internal readonly List<Component> components = new();
 
     public GameObject(string name)
     {
@@ -109,7 +108,7 @@ public class Transform : Component
 
 public class MonoBehaviour : Component
 {
-    internal bool awoken, started;
+    internal bool started;
 
     public void StartCoroutine(IEnumerator routine)
     {
@@ -128,7 +127,7 @@ public class MonoBehaviour : Component
         }
         catch (Exception e)
         {
-            Debug.Log(e.GetType().Name + " in " + GetType().Name + "." + methodName + ": " + e.Message);
+            Debug.Log(GetType().Name + "." + methodName + ": " + e.Message);
         }
     }
 }
@@ -141,7 +140,6 @@ public class Texture2D : Object
 {
 }
 
-[AttributeUsage(AttributeTargets.Field)]
 public class SerializeField : Attribute
 {
 }

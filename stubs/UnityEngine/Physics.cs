@@ -1,6 +1,4 @@
-// Stand-in for Unity's physics: the plainest that lets the game run. Bodies move by their velocity, Dynamic
-// 2D bodies fall and rest on a collider below, colliders are boxes the size of their object's scale (x, y),
-// and a NavMeshAgent walks straight to its destination. It is not Unity; see README.md.
+// Stand-in for Unity's physics, the plainest that lets the game run (boxes of each object's scale); not Unity.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's scene manager: a load takes effect at the end of the frame. It is not Unity.
+// Stand-in for Unity's scene manager: a load takes effect at the end of the frame; not Unity.
 namespace UnityEngine.SceneManagement;
 
 public struct Scene

@@ -1,4 +1,4 @@
-// Stand-in for TextMeshPro's text: it holds its text for the host to print. It is not TextMeshPro.
+// Stand-in for TextMeshPro's text; not TextMeshPro.
 namespace TMPro;
 
 public class TMP_Text : UnityEngine.Component

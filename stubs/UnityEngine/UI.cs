@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI components: nothing is drawn, they hold their values for the host to print.
+// Stand-in for Unity's UI components: nothing is drawn; not Unity.
 namespace UnityEngine.UI;
 
 public class Text : Component
