@@ -43,8 +43,6 @@ public static class Game
         int.TryParse(words.ElementAtOrDefault(2), out int number);
         GameObject target = Engine.Objects.FirstOrDefault(o => o.name == name || o.tag == name);
         GameObject player = GameObject.Find("PlayerObj");
-        MonoBehaviour button = Engine.Objects.SelectMany(o => o.GetComponents<MonoBehaviour>())
-            .FirstOrDefault(b => b.GetType().GetMethod(name ?? "", BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly) != null);
         switch (command)
         {
             case "key" when Enum.TryParse(name, out KeyCode key) && Enum.IsDefined(key):
@@ -52,7 +50,8 @@ public static class Game
                 Engine.Frame(FrameTime);
                 Engine.keysUp.Add(key);
                 break;
-            case "click" when button != null:
+            case "click" when Engine.Objects.SelectMany(o => o.GetComponents<MonoBehaviour>())
+                .FirstOrDefault(b => b.GetType().GetMethod(name ?? "", BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly) != null) is MonoBehaviour button:
                 button.gameObject.SendMessage(name, number);
                 break;
             case "touch" when target != null && player != null:
