@@ -149,6 +149,8 @@ public class JobTests
         Assert.That((Scene, Time.timeScale, Get<Timer>("Timer").val < 0.05f), Is.EqualTo((1, 1f, true)));
         Play("click Quit;" + Level1 + "wait 1;key Escape;click Restart2");
         Assert.That((Scene, Time.timeScale, Get<Level1Timer>("Timer").val1 < 0.05f), Is.EqualTo((4, 1f, true)));
+        Play("key Escape;click Quit;wait 1");
+        Assert.That(At("Runner").x, Is.EqualTo(-13.88f).Within(0.01f));
     }
 
     [Test]

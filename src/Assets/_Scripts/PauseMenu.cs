@@ -77,5 +77,6 @@ public class PauseMenu : MonoBehaviour
     public void Quit()
     {
         SceneManager.LoadScene(0);
+        Time.timeScale = 1f;
     }
 }
