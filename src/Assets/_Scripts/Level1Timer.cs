@@ -19,8 +19,7 @@ public class Level1Timer : MonoBehaviour
         val1 = val1 + Time.deltaTime;
         PlayerPrefs.SetFloat("Timer1", val1);
 
-        var val3 = System.Math.Round(val1, 2);
-        disvar.text = val3.ToString();
+        disvar.text = System.Math.Round(val1, 2).ToString();
     }
 
     public void ResetLevel1()

@@ -27,9 +27,6 @@ public class Settings : MonoBehaviour
             saveTimeCheck.text = "";
         }
 
-        int val = PlayerPrefs.GetInt("saveTime");
-
-
         if (PlayerPrefs.GetInt("saveDeaths") == 1)
         {
             saveDeathsCheck.text = "X";
@@ -39,8 +36,6 @@ public class Settings : MonoBehaviour
         {
             saveDeathsCheck.text = "";
         }
-
-        int val1 = PlayerPrefs.GetInt("saveDeaths");
     }
 
     public void openSettings()

@@ -25,8 +25,7 @@ public class Timer : MonoBehaviour
             PlayerPrefs.SetFloat("Timer", val);
         }
 
-        var val2 = System.Math.Round(val, 2);
-        disvar.text = val2.ToString();
+        disvar.text = System.Math.Round(val, 2).ToString();
     }
 
     public void Reset()
