@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-// The jobs of ../shared/jobs.md, played through the host as `dotnet run --project example` plays them.
+// The game's jobs, played through the host as `dotnet run --project example` plays them.
 public class JobTests
 {
     private const string Level0 = "click StartGame;click StartOriginalLevel;", Level1 = "click StartGame;click StartLevel1;";
